@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TutorialInfo : MonoBehaviour {
+
+	public bool isPlaying;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class gameOver : MonoBehaviour {
+
+	public GameObject overlay;
+}
