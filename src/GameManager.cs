@@ -52,7 +52,7 @@ public class GameManager : MonoBehaviour {
 
 		if (boss_is_here){
 
-			GameObject clone = Instantiate(bossPrefab, boss_spwan_position.position, cameraPosition.rotation);
+			Instantiate(bossPrefab, boss_spwan_position.position, cameraPosition.rotation);
 			boss_is_here = false;
 					}
 		// Later checks override earlier ones: the message blinks every half second from 1 s, then
@@ -132,7 +132,7 @@ public class GameManager : MonoBehaviour {
 						Vector3 random_spwan_position = new Vector3 (Random.Range (minx, maxx), Random.Range (0f, maxx/2), Random.Range (maxx, 0 - 40));
 						// Integer Range excludes 3, so prefeb needs at least three entries.
 						prefeb_num = Random.Range (0, 3);
-						GameObject clone = Instantiate (prefeb [prefeb_num], random_spwan_position, cameraPosition.rotation);
+						Instantiate (prefeb [prefeb_num], random_spwan_position, cameraPosition.rotation);
 						waitForSeconds = 0;
 							}
 	   }
@@ -154,7 +154,7 @@ public class GameManager : MonoBehaviour {
 				prefeb_num = Random.Range (0, 3);
 				Vector3 random_spwan_position = new Vector3 (Random.Range (minx, maxx), Random.Range (0f, maxx/2), Random.Range (maxx, 0 - 40));
 				
-				GameObject clone = Instantiate (prefeb [prefeb_num], random_spwan_position, cameraPosition.rotation);
+				Instantiate (prefeb [prefeb_num], random_spwan_position, cameraPosition.rotation);
 				waitForSeconds = 0;
 			}
 		}
@@ -169,7 +169,7 @@ public class GameManager : MonoBehaviour {
 			prefeb_num = Random.Range (0, 3);
 			Vector3 random_spwan_position = new Vector3 (Random.Range (minx, maxx), Random.Range (0f, maxx/2), Random.Range (maxx, 0 - 40));
 				
-			GameObject clone = Instantiate (prefeb [prefeb_num], random_spwan_position, cameraPosition.rotation);
+			Instantiate (prefeb [prefeb_num], random_spwan_position, cameraPosition.rotation);
 			waitForSeconds = 0;
 		}
 	}
