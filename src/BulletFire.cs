@@ -23,14 +23,14 @@ public class BulletFire : MonoBehaviour {
 	
 	void Update(){
 		// Ammo is refilled to 100 in this same frame, so this runs once per empty magazine;
-		// Example clears the reload lock after 2 seconds.
+		// FinishReload clears the reload lock after 2 seconds.
 		if(FindObjectOfType<ScoreManager>().ammo <=0 ){
 			// Called while isReloading is still false, so the animator is rebound before DoReload
 			// is set and the trigger is not wiped.
 			stopeffect(); 
 			isReloading = true;
 			anim.SetTrigger("DoReload");
-			StartCoroutine(Example());
+			StartCoroutine(FinishReload());
 			reloadAmmo();
 		}
 		if (Input.GetButtonUp ("Fire1")) {
@@ -38,7 +38,7 @@ public class BulletFire : MonoBehaviour {
 		}
 	}
 
-	IEnumerator Example() {
+	IEnumerator FinishReload() {
 		print(Time.time);
 		yield return new WaitForSeconds(2);
 		print(Time.time);
