@@ -7,7 +7,7 @@ public class GameManager : MonoBehaviour {
 	private float msgTimeTracker; 
 	private Vector3 minpositon;
 	private Vector3 maxpositon;
-	private float waitForSeconds ;
+	private float spawnTimer ;
 	public float rateOfinitialize;
 	public Transform cameraPosition;
 	public bool isPaused;
@@ -43,7 +43,7 @@ public class GameManager : MonoBehaviour {
 	void FixedUpdate () {
 		msgTimeTracker +=  Time.deltaTime;
 
-		waitForSeconds += Time.deltaTime ;
+		spawnTimer += Time.deltaTime ;
 
 		// Grows by 0.02 per second, so the spawn gap 1/rateOfinitialize shrinks from 2 s toward
 		// 0.5 s, then Update drops it back to 0.5 at 1 + gameSpeed.
@@ -114,7 +114,7 @@ public class GameManager : MonoBehaviour {
 		
 		// Ufo_wave counts spawns; the 31st attempt ends this phase and returns, skipping the other
 		// spawn checks this frame.
-		if (waitForSeconds >= ( 1 /rateOfinitialize) && no_of_ufo <= 4 && wave_complete == false) {
+		if (spawnTimer >= ( 1 /rateOfinitialize) && no_of_ufo <= 4 && wave_complete == false) {
 
 						if (Ufo_wave <= 30) {
 								Ufo_wave++;
@@ -133,12 +133,12 @@ public class GameManager : MonoBehaviour {
 						// Integer Range excludes 3, so prefeb needs at least three entries.
 						prefeb_num = Random.Range (0, 3);
 						Instantiate (prefeb [prefeb_num], random_spwan_position, cameraPosition.rotation);
-						waitForSeconds = 0;
+						spawnTimer = 0;
 							}
 	   }
 
 		// Continues from Ufo_wave 31 if the count was not reset, adding nine spawns (32–40).
-		if (waitForSeconds >= ( 1 /rateOfinitialize) && no_of_ufo <= 5 && ultimate_wave == true && survival_mode == false) {
+		if (spawnTimer >= ( 1 /rateOfinitialize) && no_of_ufo <= 5 && ultimate_wave == true && survival_mode == false) {
 
 			if (Ufo_wave <= 40) {
 				Ufo_wave++;
@@ -155,13 +155,13 @@ public class GameManager : MonoBehaviour {
 				Vector3 random_spwan_position = new Vector3 (Random.Range (minx, maxx), Random.Range (0f, maxx/2), Random.Range (maxx, 0 - 40));
 				
 				Instantiate (prefeb [prefeb_num], random_spwan_position, cameraPosition.rotation);
-				waitForSeconds = 0;
+				spawnTimer = 0;
 			}
 		}
 
-		// No spawn count here; only the no_of_ufo limit of 7 and the shared waitForSeconds pace
+		// No spawn count here; only the no_of_ufo limit of 7 and the shared spawnTimer pace
 		// it.
-		if (waitForSeconds >= ( 1 /rateOfinitialize) && no_of_ufo <= 7 && survival_mode == true) {
+		if (spawnTimer >= ( 1 /rateOfinitialize) && no_of_ufo <= 7 && survival_mode == true) {
 			
 			no_of_ufo++;
 			float minx = -25f;
@@ -170,7 +170,7 @@ public class GameManager : MonoBehaviour {
 			Vector3 random_spwan_position = new Vector3 (Random.Range (minx, maxx), Random.Range (0f, maxx/2), Random.Range (maxx, 0 - 40));
 				
 			Instantiate (prefeb [prefeb_num], random_spwan_position, cameraPosition.rotation);
-			waitForSeconds = 0;
+			spawnTimer = 0;
 		}
 	}
 
